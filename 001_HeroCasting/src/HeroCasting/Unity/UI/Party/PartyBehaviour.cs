@@ -101,13 +101,13 @@ namespace HeroCasting.Unity.UI.Party
             if (dragDropData.SlotIndex != -1)
             {
                 this.game.EventManager.QueueEvent(
-                    HeroCastingEvent.PartyMemberRemove, 
+                    HeroCastingEvent.RemovePartyMemeber, 
                     new PartyMemberEventData { HeroId = dragDropData.HeroId, SlotIndex = dragDropData.SlotIndex });
             }
 
             // Add new hero.
             this.gameBehaviour.Game.EventManager.QueueEvent(
-                HeroCastingEvent.PartyMemberAdd, 
+                HeroCastingEvent.AddPartyMember, 
                 new PartyMemberEventData { HeroId = dragDropData.HeroId, SlotIndex = dropContainer.SlotIndex });
         }
 

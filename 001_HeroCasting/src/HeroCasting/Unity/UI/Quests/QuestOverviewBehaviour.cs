@@ -92,7 +92,7 @@ namespace HeroCasting.Unity.UI.Quests
         {
             // The event is queued before the scene change so the game side picks up the chosen
             // quest once it runs again.
-            this.gameBehaviour.Game.EventManager.QueueEvent(HeroCastingEvent.NewQuests, questSlotBehaviour.QuestId);
+            this.gameBehaviour.Game.EventManager.QueueEvent(HeroCastingEvent.ChangeQuest, questSlotBehaviour.QuestId);
             this.sceneManagementBehaviour.ChangeScene(Scene.Game);
         }
 

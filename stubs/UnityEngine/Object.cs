@@ -1,0 +1,159 @@
+// Stand-in for Unity's UnityEngine.Object: names, Destroy, Instantiate (a copy of a hierarchy with
+// its components' public fields, references inside it pointing at the copies) and
+// FindObjectOfType over the active objects of the level.
+namespace UnityEngine
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+
+    public class Object
+    {
+        #region Public Properties
+
+        public virtual string name { get; set; }
+
+        #endregion
+
+        #region Public Methods and Operators
+
+        public static void Destroy(Object obj)
+        {
+            var gameObject = obj as GameObject ?? ((Component)obj).gameObject;
+            gameObject.transform.Detach();
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            return Engine.Roots.ToList()
+                .SelectMany(root => root.Hierarchy())
+                .Where(gameObject => gameObject.activeInHierarchy)
+                .SelectMany(gameObject => gameObject.components)
+                .FirstOrDefault(type.IsInstanceOfType);
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            var map = new Dictionary<Object, Object>();
+            GameObject copy = CopyHierarchy((GameObject)original, null, map);
+            copy.name = original.name + "(Clone)";
+            foreach (var pair in map.Where(pair => pair.Key is Component))
+            {
+                foreach (FieldInfo field in SerializedFields(pair.Key.GetType()))
+                {
+                    field.SetValue(pair.Value, Copy(field.GetValue(pair.Key), map));
+                }
+            }
+
+            GameObject.Wake(copy);
+            return copy;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1})", this.name, this.GetType().Name);
+        }
+
+        #endregion
+
+        #region Methods
+
+        private static object Copy(object value, Dictionary<Object, Object> map)
+        {
+            Object mapped;
+            var obj = value as Object;
+            if (obj != null)
+            {
+                return map.TryGetValue(obj, out mapped) ? mapped : obj;
+            }
+
+            var list = value as IList;
+            if (list != null)
+            {
+                IList copy = list is Array
+                                 ? Array.CreateInstance(value.GetType().GetElementType(), list.Count)
+                                 : (IList)Activator.CreateInstance(value.GetType());
+                for (int i = 0; i < list.Count; i++)
+                {
+                    object item = Copy(list[i], map);
+                    if (copy is Array)
+                    {
+                        copy[i] = item;
+                    }
+                    else
+                    {
+                        copy.Add(item);
+                    }
+                }
+
+                return copy;
+            }
+
+            // A plain class marked [Serializable] is copied by value, as Unity serializes it.
+            if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+            {
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                foreach (FieldInfo field in SerializedFields(value.GetType()))
+                {
+                    field.SetValue(copy, Copy(field.GetValue(value), map));
+                }
+
+                return copy;
+            }
+
+            return value;
+        }
+
+        private static GameObject CopyHierarchy(GameObject original, Transform parent, Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(original.name);
+            if (parent != null)
+            {
+                copy.transform.parent = parent;
+            }
+
+            copy.activeSelf = original.activeSelf;
+            copy.transform.localPosition = original.transform.localPosition;
+            copy.transform.localRotation = original.transform.localRotation;
+            map[original] = copy;
+            foreach (Component component in original.components)
+            {
+                var componentCopy = (Component)Activator.CreateInstance(component.GetType(), true);
+                componentCopy.gameObject = copy;
+                var behaviour = component as Behaviour;
+                if (behaviour != null)
+                {
+                    ((Behaviour)componentCopy).enabled = behaviour.enabled;
+                }
+
+                copy.components.Add(componentCopy);
+                map[component] = componentCopy;
+            }
+
+            foreach (Transform child in original.transform)
+            {
+                CopyHierarchy(child.gameObject, copy.transform, map);
+            }
+
+            return copy;
+        }
+
+        /// <summary>
+        /// The public fields that Unity serializes: not static, read-only or delegates.
+        /// </summary>
+        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            return type.GetFields(BindingFlags.Public | BindingFlags.Instance)
+                .Where(field => !field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType));
+        }
+
+        #endregion
+    }
+}
