@@ -18,14 +18,19 @@ namespace HeroCasting.Unity.Core
         }
 
         /// <summary>
-        /// Shows only this screen.
+        /// Hides the other screens, then shows this one, so the screens it adds as it wakes stay.
         /// </summary>
         public void ChangeScene(Scene scene)
         {
             foreach (Transform child in this.transform)
             {
-                child.gameObject.SetActive(child.name == scene.ToString());
+                if (child.name != scene.ToString())
+                {
+                    child.gameObject.SetActive(false);
+                }
             }
+
+            this.AddScene(scene);
         }
 
         public void Quit()
