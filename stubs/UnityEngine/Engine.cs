@@ -29,8 +29,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            List<MonoBehaviour> behaviours = Roots.ToList()
-                .SelectMany(root => root.Hierarchy())
+            List<MonoBehaviour> behaviours = LevelObjects()
                 .SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>())
                 .ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => !behaviour.started && IsRunning(behaviour)))
@@ -56,6 +55,14 @@ namespace UnityEngine
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The objects of the level as they are now, depth first.
+        /// </summary>
+        internal static IEnumerable<GameObject> LevelObjects()
+        {
+            return Roots.ToList().SelectMany(root => root.Hierarchy());
+        }
 
         private static bool IsRunning(MonoBehaviour behaviour)
         {

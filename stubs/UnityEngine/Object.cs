@@ -27,8 +27,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            return Engine.Roots.ToList()
-                .SelectMany(root => root.Hierarchy())
+            return Engine.LevelObjects()
                 .Where(gameObject => gameObject.activeInHierarchy)
                 .SelectMany(gameObject => gameObject.components)
                 .FirstOrDefault(type.IsInstanceOfType);
@@ -46,10 +45,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (var pair in map.Where(pair => pair.Key is Component))
             {
-                foreach (FieldInfo field in SerializedFields(pair.Key.GetType()))
-                {
-                    field.SetValue(pair.Value, Copy(field.GetValue(pair.Key), map));
-                }
+                CopyFields(pair.Key, pair.Value, map);
             }
 
             GameObject.Wake(copy);
@@ -100,15 +96,26 @@ namespace UnityEngine
             if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = Activator.CreateInstance(value.GetType(), true);
-                foreach (FieldInfo field in SerializedFields(value.GetType()))
-                {
-                    field.SetValue(copy, Copy(field.GetValue(value), map));
-                }
-
+                CopyFields(value, copy, map);
                 return copy;
             }
 
             return value;
+        }
+
+        /// <summary>
+        /// Copies the public fields that Unity serializes (not read-only, not delegates), with
+        /// references into the copied hierarchy pointing at the copies.
+        /// </summary>
+        private static void CopyFields(object original, object copy, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo field in original.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(copy, Copy(field.GetValue(original), map));
+                }
+            }
         }
 
         private static GameObject CopyHierarchy(GameObject original, Transform parent, Dictionary<Object, Object> map)
@@ -143,15 +150,6 @@ namespace UnityEngine
             }
 
             return copy;
-        }
-
-        /// <summary>
-        /// The public fields that Unity serializes: not static, read-only or delegates.
-        /// </summary>
-        private static IEnumerable<FieldInfo> SerializedFields(Type type)
-        {
-            return type.GetFields(BindingFlags.Public | BindingFlags.Instance)
-                .Where(field => !field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType));
         }
 
         #endregion
