@@ -288,29 +288,29 @@ namespace HeroCasting.Example
                 return "Not a number of seconds: " + words[1];
             }
 
-            GameObject target = words[0] == "wait" || words[0] == "show" ? this.level : this.Find(words[arguments]);
-            GameObject dragged = words[0] == "drag" ? this.Find(words[1]) : this.level;
-            if (target == null || dragged == null)
+            GameObject[] objects = words[0] == "wait" ? new GameObject[0] : words.Skip(1).Select(this.Find).ToArray();
+            int missing = Array.IndexOf(objects, null);
+            if (missing >= 0)
             {
-                return "No active object at " + (dragged == null ? words[1] : words[arguments]);
+                return "No active object at " + words[missing + 1];
             }
 
             switch (words[0])
             {
                 case "click":
-                    target.SendMessage("OnClick");
+                    objects[0].SendMessage("OnClick");
                     break;
                 case "tap":
-                    target.SendMessage("OnFingerDown");
+                    objects[0].SendMessage("OnFingerDown");
                     break;
                 case "drag":
-                    var dragDropItem = dragged.GetComponent<UIDragDropItem>();
+                    var dragDropItem = objects[0].GetComponent<UIDragDropItem>();
                     if (dragDropItem == null || !dragDropItem.enabled)
                     {
                         return words[1] + " can't be dragged";
                     }
 
-                    target.SendMessage("OnDrop", dragged);
+                    objects[1].SendMessage("OnDrop", objects[0]);
                     break;
             }
 
@@ -328,9 +328,10 @@ namespace HeroCasting.Example
             foreach (Transform child in children)
             {
                 text.Append(indent).Append(child.name);
-                if (children.Count(other => other.name == child.name) > 1)
+                var namesakes = children.Where(other => other.name == child.name).ToList();
+                if (namesakes.Count > 1)
                 {
-                    text.Append('[').Append(children.Where(other => other.name == child.name).ToList().IndexOf(child)).Append(']');
+                    text.Append('[').Append(namesakes.IndexOf(child)).Append(']');
                 }
 
                 var label = child.GetComponent<UILabel>();
