@@ -41,14 +41,17 @@ namespace HeroCasting.Example
         #region Constructors and Destructors
 
         /// <summary>
-        /// Loads the level, with the main menu shown, and runs its first frame.
+        /// Loads the level, the scene manager with the screens as its prefabs, shows the main menu
+        /// and runs its first frame.
         /// </summary>
         public Host()
         {
             Engine.Reset();
             Application.quitting += () => this.Quit = true;
-            this.level = BuildLevel();
-            this.level.SetActive(true);
+            this.level = new GameObject("Level");
+            var scenes = this.level.AddComponent<SceneManagementBehaviour>();
+            scenes.ScenePrefabs = ScenePrefabs();
+            scenes.ChangeScene(Scene.MainMenu);
             Engine.Frame(FrameTime);
         }
 
@@ -124,13 +127,12 @@ namespace HeroCasting.Example
 
         #region Methods
 
-        private static GameObject BuildLevel()
+        /// <summary>
+        /// The screens, as the scene manager's prefabs.
+        /// </summary>
+        private static GameObject[] ScenePrefabs()
         {
-            var level = new GameObject("Level");
-            level.SetActive(false);
-            var scenes = level.AddComponent<SceneManagementBehaviour>();
-
-            GameObject mainMenu = Child(level, "MainMenu");
+            GameObject mainMenu = Engine.CreatePrefab("MainMenu");
             var mainMenuBehaviour = mainMenu.AddComponent<MainMenuBehaviour>();
             Label(mainMenu, "Title", "Hero Casting");
             Button(mainMenu, "Play", mainMenuBehaviour.OnPlay);
@@ -138,13 +140,13 @@ namespace HeroCasting.Example
             Button(mainMenu, "HowTo", mainMenuBehaviour.OnHowTo);
             Button(mainMenu, "Quit", mainMenuBehaviour.OnQuit);
 
-            GameObject credits = Child(level, "Credits");
+            GameObject credits = Engine.CreatePrefab("Credits");
             var creditsBehaviour = credits.AddComponent<CreditsBehaviour>();
             Label(credits, "Title", "Credits");
             Label(credits, "Text", "Hero Casting, made with Unity and NGUI.");
             Button(credits, "Back", creditsBehaviour.OnBack);
 
-            GameObject howTo = Child(level, "HowTo");
+            GameObject howTo = Engine.CreatePrefab("HowTo");
             var howToBehaviour = howTo.AddComponent<HowToBehaviour>();
             howToBehaviour.ReturnToScene = Scene.MainMenu;
             howToBehaviour.TitleLabel = Label(howTo, "Title", "How to play");
@@ -154,7 +156,7 @@ namespace HeroCasting.Example
                 "Talk to the heroes to learn what they are good at, drag the right ones into the party slots and start the quest.");
             Button(howTo, "OK", howToBehaviour.OnOk);
 
-            GameObject game = Child(level, "Game");
+            GameObject game = Engine.CreatePrefab("Game");
             game.AddComponent<GameBehaviour>();
             game.AddComponent<QuestProgressBehaviour>();
             var questBehaviour = game.AddComponent<QuestBehaviour>();
@@ -171,7 +173,7 @@ namespace HeroCasting.Example
             Button(game, "Start", questBehaviour.OnStartQuest);
             Button(game, "Quests", questBehaviour.OnQuests);
 
-            GameObject dialogue = Child(level, "Dialogue");
+            GameObject dialogue = Engine.CreatePrefab("Dialogue");
             var dialogueBehaviour = dialogue.AddComponent<DialogueBehaviour>();
             var dialogueUi = dialogueBehaviour.ui = dialogue.AddComponent<DialogueUIBehaviour>();
             dialogueUi.NameLabel = Label(dialogue, "Name", null);
@@ -185,13 +187,13 @@ namespace HeroCasting.Example
             dialogueUi.DialogueAnswerLabel = Label(dialogue, "Answer", null);
             Button(dialogue, "Close", dialogueBehaviour.OnDialogueClosed);
 
-            GameObject questOverview = Child(level, "QuestOverview");
+            GameObject questOverview = Engine.CreatePrefab("QuestOverview");
             var questOverviewBehaviour = questOverview.AddComponent<QuestOverviewBehaviour>();
             questOverviewBehaviour.QuestGrid = Child(questOverview, "Grid").AddComponent<UIGrid>();
             questOverviewBehaviour.QuestHolderPrefabs = Enumerable.Range(0, 3).Select(QuestHolderPrefab).ToArray();
             Button(questOverview, "Back", questOverviewBehaviour.OnBack);
 
-            GameObject questResult = Child(level, "QuestResult");
+            GameObject questResult = Engine.CreatePrefab("QuestResult");
             var questResultBehaviour = questResult.AddComponent<QuestResultBehaviour>();
             questResultBehaviour.ReturnToScene = Scene.Game;
             questResultBehaviour.TitleLabel = Label(questResult, "Title", null);
@@ -206,8 +208,7 @@ namespace HeroCasting.Example
             heroMobBehaviour.Duration = 2;
             Button(questResult, "OK", questResultBehaviour.OnOk);
 
-            scenes.ChangeScene(Scene.MainMenu);
-            return level;
+            return new[] { mainMenu, credits, howTo, game, dialogue, questOverview, questResult };
         }
 
         private static void Button(GameObject parent, string name, EventDelegate.Callback onClick)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object: names, Destroy, Instantiate (a copy of a hierarchy with
-// its components' public fields, references inside it pointing at the copies) and
-// FindObjectOfType over the active objects of the level.
+// its components' public fields, under a parent if given, references inside it pointing at the
+// copies) and FindObjectOfType over the active objects of the level.
 namespace UnityEngine
 {
     using System;
@@ -40,8 +40,16 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
+            return Instantiate(original, null);
+        }
+
+        /// <summary>
+        /// The copy is put under the parent before it wakes.
+        /// </summary>
+        public static Object Instantiate(Object original, Transform parent)
+        {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyHierarchy((GameObject)original, null, map);
+            GameObject copy = CopyHierarchy((GameObject)original, parent, map);
             copy.name = original.name + "(Clone)";
             foreach (var pair in map.Where(pair => pair.Key is Component))
             {

@@ -162,12 +162,14 @@ namespace HeroCasting.Tests
             this.host.Execute("click MainMenu/Play");
             this.Party("Brynja", "Aldric");
             this.host.Execute("click Game/Start");
+            this.host.Execute("wait 5");
             this.host.Execute("click QuestResult/OK");
 
             this.Party("Brynja", "Brynja");
             this.host.Execute("click Game/Start");
 
             Assert.Equal(new[] { "Diamond0" }, this.Children("QuestResult/Diamonds/DiamondHolder2(Clone)"));
+            Assert.NotNull(this.host.Find("QuestResult/HeroMob"));
             PlayerPrefs.FilePath = PlayerPrefs.FilePath;
             Assert.Equal(2, PlayerPrefs.GetInt("The Dragon of Greyhill"));
         }
@@ -193,7 +195,11 @@ namespace HeroCasting.Tests
             Assert.Empty(this.Children(Slot + "[0]/Portrait"));
             Assert.Equal(new[] { "Brynja", "Cedric", "Dora" }, this.Children("Game/HeroSelection/Characters"));
 
+            this.Party("Dora", "Cedric", "Brynja");
+            this.host.Execute("click Game/Start");
+            this.host.Execute("click QuestResult/OK");
             this.host.Execute("click Game/Quests");
+            Assert.Equal(new[] { "Background", "Sprite", "Diamond0", "Diamond1" }, this.Children("QuestOverview/Grid/QuestHolder2(Clone)[1]"));
             this.host.Execute("click QuestOverview/Back");
             Assert.Equal(new[] { "Game" }, this.Screens());
         }
