@@ -2,6 +2,8 @@ namespace HeroCasting.Unity.Core
 {
     using System.Linq;
 
+    using Slash.Unity.Common.Utils;
+
     using UnityEngine;
 
     /// <summary>
@@ -39,7 +41,7 @@ namespace HeroCasting.Unity.Core
             }
 
             GameObject prefab = this.ScenePrefabs.First(scenePrefab => scenePrefab.name == sceneName);
-            Instantiate(prefab, this.transform).name = sceneName;
+            this.gameObject.AddChild(prefab).name = sceneName;
         }
 
         /// <summary>

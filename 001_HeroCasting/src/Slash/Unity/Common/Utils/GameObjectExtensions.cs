@@ -11,9 +11,7 @@ namespace Slash.Unity.Common.Utils
         /// </summary>
         public static GameObject AddChild(this GameObject gameObject, GameObject prefab)
         {
-            var child = (GameObject)Object.Instantiate(prefab);
-            child.transform.parent = gameObject.transform;
-            return child;
+            return (GameObject)Object.Instantiate(prefab, gameObject.transform);
         }
 
         public static void DestroyChildren(this GameObject gameObject)
