@@ -69,9 +69,9 @@ namespace UnityEngine
     {
         #region Fields
 
-        internal bool started;
+        internal bool awoken;
 
-        private bool awoken;
+        internal bool started;
 
         #endregion
 

@@ -1,6 +1,7 @@
-// Stand-in for Unity's UnityEngine.Object: names, Destroy, Instantiate (a copy of a hierarchy with
-// its components' public fields, under a parent if given, references inside it pointing at the
-// copies) and FindObjectOfType over the active objects of the level.
+// Stand-in for Unity's UnityEngine.Object: names, Destroy (calling OnDestroy on the behaviours that
+// woke), Instantiate (a copy of a hierarchy with its components' public fields, under a parent if
+// given, references inside it pointing at the copies) and FindObjectOfType over the active objects
+// of the level.
 namespace UnityEngine
 {
     using System;
@@ -23,6 +24,10 @@ namespace UnityEngine
         {
             var gameObject = obj as GameObject ?? ((Component)obj).gameObject;
             gameObject.transform.Detach();
+            foreach (MonoBehaviour behaviour in gameObject.Hierarchy().SelectMany(child => child.components.OfType<MonoBehaviour>()).Where(behaviour => behaviour.awoken))
+            {
+                behaviour.Receive("OnDestroy", null);
+            }
         }
 
         public static Object FindObjectOfType(Type type)

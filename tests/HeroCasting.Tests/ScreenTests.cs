@@ -205,6 +205,21 @@ namespace HeroCasting.Tests
         }
 
         [Fact]
+        public void QuestDetailsAndPartyFollowTheGameOnlyWhileTheyExist()
+        {
+            this.host.Execute("click MainMenu/Play");
+            Object.Instantiate(this.host.Find("Game/QuestDetails"), this.host.Find("Game").transform);
+            GameObject slots = this.host.Find("Game/Party/Slots");
+            Object.Destroy(this.host.Find("Game/Party"));
+
+            this.host.Execute("click Game/Quests");
+            this.host.Execute("click QuestOverview/Grid/QuestHolder2(Clone)[1]");
+
+            Assert.Equal("The Troll Bridge", this.Text("Game/QuestDetails(Clone)/Title"));
+            Assert.Equal(2, slots.transform.Cast<Transform>().Count());
+        }
+
+        [Fact]
         public void TheBackgroundTweensToAPosition()
         {
             this.host.Execute("click MainMenu/Play");

@@ -32,6 +32,13 @@ namespace Assets.UI.QuestDetails
         {
             this.gameBehaviour = (GameBehaviour)FindObjectOfType(typeof(GameBehaviour));
             this.gameBehaviour.GameChanged += this.OnGameChanged;
+            this.OnGameChanged(this.gameBehaviour.Game, null);
+        }
+
+        private void OnDestroy()
+        {
+            this.gameBehaviour.GameChanged -= this.OnGameChanged;
+            this.OnGameChanged(null, this.game);
         }
 
         private void OnGameChanged(Game newGame, Game oldGame)

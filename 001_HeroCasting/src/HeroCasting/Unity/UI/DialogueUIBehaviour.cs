@@ -54,7 +54,7 @@ namespace HeroCasting.Unity.UI
 
         private float currentDialogueOptionOffset;
 
-        private int currentOption;
+        private int currentOption = NoOption;
 
         private GameBehaviour gameBehaviour;
 

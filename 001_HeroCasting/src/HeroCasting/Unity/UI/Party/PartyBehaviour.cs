@@ -38,6 +38,7 @@ namespace HeroCasting.Unity.UI.Party
         {
             this.gameBehaviour = (GameBehaviour)FindObjectOfType(typeof(GameBehaviour));
             this.gameBehaviour.GameChanged += this.OnGameChanged;
+            this.OnGameChanged(this.gameBehaviour.Game, null);
         }
 
         private void ClearSlots()
@@ -69,6 +70,12 @@ namespace HeroCasting.Unity.UI.Party
 
             // Lays out the newly created slots in the grid.
             this.SlotsAnchor.Reposition();
+        }
+
+        private void OnDestroy()
+        {
+            this.gameBehaviour.GameChanged -= this.OnGameChanged;
+            this.OnGameChanged(null, this.game);
         }
 
         private void OnGameChanged(Game newGame, Game oldGame)
